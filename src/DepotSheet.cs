@@ -17,6 +17,8 @@ public class DepotSheet : SSMenuSheet
 	public Color				OwnedColor;
 	public LCDFurnace			FurnaceInfo;
 	public UIButton				BurnerBtn;
+	public GameObject			Locked;
+	public GameObject			BuyIAP;
 
 	private DepotProperties		_current;
 

@@ -1,0 +1,6 @@
+using System;
+
+var scene	= new MenuScene( );
+string line;
+while( !scene.Ended && ( line = Console.ReadLine( ) ) != null )
+	Console.Write( scene.Run( line ) );

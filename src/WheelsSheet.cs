@@ -1,0 +1,5 @@
+/// <summary>Garage sub-sheet for the spawned vehicle's wheels.</summary>
+public class WheelsSheet : MenuSheet
+{
+	public VehicleInputManager	VIM;
+}
