@@ -87,7 +87,8 @@ public class MenuScene
 		_manager.FundsLabel.text	= "$1000";
 
 		Music					= Add<AudioSource>( "MenuMusic", null ).gameObject.AddComponent<TweenVolume>( );
-		Music.audioSource.volume	= Music.to	= .8f;
+		Music.audioSource.volume	= .8f;
+		Music.duration			= 2;
 		Music.tweenFactor		= 1;
 		Music.enabled			= false;
 

@@ -61,7 +61,7 @@ public class JobTests
 	{
 		Run( "depot|mod 2" );
 		_scene.Local.Funds	= 5000;
-		Run( "buy" );
+		Assert.Contains( "Owned", Run( "buy" ) );
 		Assert.True( _scene.Local.Funds == 700 && _scene.DepConf.DepotObjects[ 1 ].activeSelf && Sprite( 2 ).spriteName == "Burner" );
 		Assert.Equal( "{\"ID\":1,\"Funds\":700,\"Fires\":7,\"VehicleID\":1,\"SoundFxVolume\":0.8,\"DepotMods\":[1,2]}",
 			File.ReadAllText( Path.Combine( Application.persistentDataPath, "profile.json" ) ) );
@@ -102,7 +102,7 @@ public class JobTests
 		_scene.Local.VehicleID	= 9;
 		Assert.Contains( "VehicleName: \n", Run( "garage" ) );
 		_scene.Garage.LCD.SetVehicle( null, null );
-		Assert.Contains( "VehicleName: -\nEnginePower: -hp\n", Run( "garage" ) );
+		Assert.Matches( "VehicleName: -\nEnginePower: -hp\n(.*: \n){4}Mileage: -km\n", Run( "garage" ) );
 	}
 
 	//----
