@@ -210,16 +210,11 @@ public class DepotSheet : SSMenuSheet
 			if( depotProp )
 				depotProp.Owned							= true;
 
-			// The panel and configurator are refreshed and the profile saved only when the bought
-			// item is still the one selected; if the player switched selection meanwhile, none of
-			// that happens here.
-			if( _current == depotProp )
-			{
-				DepConf.SetProperties( _data.DepotMods );
-				_local.Save( _data );
-				UpdateBuySellInfo( depotProp );
-				UpdateUpgradeButtons( );
-			}
+			// The panel shows the mod selected now, which the player may have switched meanwhile.
+			DepConf.SetProperties( _data.DepotMods );
+			_local.Save( _data );
+			UpdateBuySellInfo( _current );
+			UpdateUpgradeButtons( );
 
 			_manager.Notification.Add( "You bought '" + depotProp.Name + "'", true );
 			UpdateFunds( );
@@ -230,6 +225,8 @@ public class DepotSheet : SSMenuSheet
 				_manager.Notification.Add( "Not enough funds!", false );
 			else
 				_manager.Notification.Add( "Transaction failed, please try again later!", false );
+
+			UpdateBuySellInfo( _current );
 		} 
 	}
 

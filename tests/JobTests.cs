@@ -61,7 +61,8 @@ public class JobTests
 	{
 		Run( "depot|mod 2" );
 		_scene.Local.Funds	= 5000;
-		Assert.Contains( "Owned", Run( "buy" ) );
+		_scene.Depot.BuySellBtn.OnClick( );
+		while( Run( "mod 1" ).Contains( "Notification: \n" ) );
 		Assert.True( _scene.Local.Funds == 700 && _scene.DepConf.DepotObjects[ 1 ].activeSelf && Sprite( 2 ).spriteName == "Burner" );
 		Assert.Equal( "{\"ID\":1,\"Funds\":700,\"Fires\":7,\"VehicleID\":1,\"SoundFxVolume\":0.8,\"DepotMods\":[1,2]}",
 			File.ReadAllText( Path.Combine( Application.persistentDataPath, "profile.json" ) ) );
