@@ -40,15 +40,13 @@ public class LCDUpgrade : MonoBehaviour
 		{
 			if( p.Engine.TorqueCurve != null )
 			{
-				int torque, power;
-				// The out arguments are swapped relative to the method's parameter names, so
-				// "torque" receives the RPM value printed after the @.
-				EngineData.GetMaxPower( p.Engine.TorqueCurve, out power, out torque );
+				int rpm, power;
+				EngineData.GetMaxPower( p.Engine.TorqueCurve, out power, out rpm );
 				if( power > 0 )
 					desc			+= "+";
 
 				desc			+= power.ToString( ) + " HP";
-				desc			+= " @" + torque.ToString( ) + "RPM";
+				desc			+= " @" + rpm.ToString( ) + "RPM";
 			}
 
 			if( p.Engine.FuelConsumption != 0f )

@@ -19,16 +19,14 @@ public class LCDVehicle : MonoBehaviour
 	{
 		if( vp && drive )
 		{
-			int power, torque;
+			int power, torque, rpm;
 			TorqueCurveData[]	tcurve		= vp.GetTorqueCurve( );
-			EngineData.GetMaxPower( tcurve, out power, out torque );
+			EngineData.GetMaxPower( tcurve, out power, out rpm );
 
 			VehicleName.text	= vp.Name;
 			EnginePower.text	= power + "HP";
-			// The "power" variable is reused here: GetMaxTorque writes the peak torque into it,
-			// which is shown in Nm.
-			EngineData.GetMaxTorque( tcurve, out power, out torque );
-			Property1.text		= power + "Nm";
+			EngineData.GetMaxTorque( tcurve, out torque, out rpm );
+			Property1.text		= torque + "Nm";
 			// The ratio array holds two entries that are not forward gears, so its length minus 2
 			// gives the forward gear count.
 			Property2.text		= ( drive.gearRatios.Length - 2 ).ToString( ) + " gears";
