@@ -18,7 +18,7 @@ public class MenuManager : MonoBehaviour
 	}
 
 	//----
-	public bool ActivateSheet( MenuSheet sheet, bool b, float fadeTime )
+	public bool ActivateSheet( MenuSheet sheet, bool instant, float fadeTime )
 	{
 		if( _fading )
 			return false;
@@ -28,7 +28,7 @@ public class MenuManager : MonoBehaviour
 
 		_current	= sheet;
 		sheet.ActivateSheet( );
-		if( b )
+		if( instant )
 			return true;
 
 		_fading		= sheet;

@@ -14,9 +14,9 @@ public class VehicleInputManager : MonoBehaviour
 	}
 
 	//----
-	public void SetSuspensionProperties( float mass, float a, float b )
+	public void SetSuspensionProperties( float mass, float damperFactor, float springFactor )
 	{
 		foreach( var wheel in gameObject.GetComponentsInChildren<WheelCollider>( ) )
-			wheel.suspensionSpring	= new JointSpring { spring = mass * b, damper = mass * a };
+			wheel.suspensionSpring	= new JointSpring { spring = mass * springFactor, damper = mass * damperFactor };
 	}
 }
